@@ -92,26 +92,8 @@ public class AudioManager : MonoBehaviour {
             return;
         }
 
-        if (music) {
-            if (IsMusicMuted()) {
-                foreach (Sound s in sa) {
-                    s.source.mute = false;
-                }
-            } else {
-                foreach (Sound s in sa) {
-                    s.source.mute = true;
-                }
-            }
-        } else {
-            if (IsEffectsMuted()) {
-                foreach (Sound s in sa) {
-                    s.source.mute = false;
-                }
-            } else {
-                foreach (Sound s in sa) {
-                    s.source.mute = true;
-                }
-            }
+        foreach (Sound s in sa) {
+            s.source.mute = !turnOn;
         }
 
     }

@@ -103,6 +103,7 @@ public class SpawnCarScript : MonoBehaviour
             SpawnCar(c, RandomizeLane(), true);
             // subtract the minus z distance so it goes to spawn lane
             c.transform.position -= new Vector3(0, 0, finalCarDistance);
+            FindObjectOfType<CoinManager>().SpawnCoin(c.transform.position);
             // add random value to the final distance to apply offset
             finalCarDistance += initialCarDistance + Random.Range(initialCarDistance * 0.8f, initialCarDistance * 1.25f);
         }
@@ -203,6 +204,10 @@ public class SpawnCarScript : MonoBehaviour
         // set lane position so it stays on the road
         AI.SetLanePos(xSpawnPos[lane]);
         car.transform.position = new Vector3(transform.position.x + xSpawnPos[lane], transform.position.y, transform.position.z);
+        if (!initialCar)
+        {
+            FindObjectOfType<CoinManager>().SpawnCoin(car.transform.position);
+        }
     }
 
     // activate car - remove from inactive list
