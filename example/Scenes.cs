@@ -97,7 +97,7 @@ public static class Scenes
             car.layer = 12;
             car.AddComponent<Rigidbody>().mass = 1000;
             Box(car, 2, 1.5f, 4, 0.75f);
-            CarController cc = car.AddComponent<CarController>();
+            CarController cc = car.AddComponent<CarController>().Set("maxSpeed", 22.5f);
             (cc.FWD, cc.AiWheelShapeLeftFront, cc.AiWheelShapeRightFront, cc.AiWheelShapeLeftRear, cc.AiWheelShapeRightRear) = (true, shapes[0], shapes[1], shapes[2], shapes[3]);
             Wheels(car.transform);
             car.AddComponent<CarAI>().pid = new PID(0.5f, 0, 0.05f);
