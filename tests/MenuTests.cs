@@ -73,7 +73,6 @@ public class MenuTests : GameTest
         Assert.False(Active("ClosePurchaseButton"));
 
         Run("click PlayButton", "wait 1");
-        Application.Quit();
         Restart();
         Assert.True(Active("car_sport_model(Clone)"));
         Assert.Equal("Play", Text("PlayButtonText"));
