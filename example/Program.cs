@@ -53,7 +53,8 @@ public static class Game
                     Input.acceleration = new Vector3(float.Parse(w[1]), 0, 0);
                     break;
                 case "wait":
-                    for (float t = 0; t < float.Parse(w[1]) - 1e-4f; t += Engine.FrameTime) Engine.Frame();
+                    float seconds = float.Parse(w[1]);
+                    for (float t = 0; t < seconds - 1e-4f; t += Engine.FrameTime) Engine.Frame();
                     return Screen();
                 case "show":
                     return Show(w[1]) + Screen();

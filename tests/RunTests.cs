@@ -124,6 +124,9 @@ public class RunTests : GameTest
         Assert.True(Obj("Player").transform.position.x > 2.6f);
         Get<GameController>("GameController").GameOver();
         Run("slide SteeringSlider -0.5");
+        Assert.Equal("Without steer helper", Text("SteerModeHeader"));
+        Assert.True(Active("SteerModeCross"));
+        Assert.True(PlayerPrefs.GetFloat("HighScoreWithoutSteer") > 0);
         Assert.Equal(7.5f, Get<WheelCollider>("WheelFrontLeft").steerAngle);
 
         Restart();

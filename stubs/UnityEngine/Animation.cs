@@ -15,7 +15,7 @@ namespace UnityEngine
         public float normalizedTime;
     }
 
-    public class Animator : Behaviour
+    public class Animator : Component
     {
         readonly Dictionary<string, (float length, AnimationEvent[] events)> states = new Dictionary<string, (float, AnimationEvent[])>();
         float time;

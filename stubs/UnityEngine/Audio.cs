@@ -7,7 +7,7 @@ namespace UnityEngine
     {
     }
 
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         public AudioClip clip;
         public float volume = 1, pitch = 1;
