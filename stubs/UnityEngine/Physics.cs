@@ -111,14 +111,12 @@ namespace UnityEngine
                 float enter = 0, exit = 1;
                 for (int i = 0; i < 3 && enter <= exit; i++)
                 {
-                    float s = i == 0 ? start.x : i == 1 ? start.y : start.z, v = i == 0 ? d.x : i == 1 ? d.y : d.z;
-                    float lo = i == 0 ? min.x : i == 1 ? min.y : min.z, hi = i == 0 ? max.x : i == 1 ? max.y : max.z;
-                    if (v == 0)
+                    if (d[i] == 0)
                     {
-                        if (s < lo || s > hi) enter = 2;
+                        if (start[i] < min[i] || start[i] > max[i]) enter = 2;
                         continue;
                     }
-                    float t1 = (lo - s) / v, t2 = (hi - s) / v;
+                    float t1 = (min[i] - start[i]) / d[i], t2 = (max[i] - start[i]) / d[i];
                     enter = Math.Max(enter, Math.Min(t1, t2));
                     exit = Math.Min(exit, Math.Max(t1, t2));
                 }
