@@ -92,8 +92,26 @@ public class AudioManager : MonoBehaviour {
             return;
         }
 
-        foreach (Sound s in sa) {
-            s.source.mute = !turnOn;
+        if (music) {
+            if (IsMusicMuted()) {
+                foreach (Sound s in sa) {
+                    s.source.mute = false;
+                }
+            } else {
+                foreach (Sound s in sa) {
+                    s.source.mute = true;
+                }
+            }
+        } else {
+            if (IsEffectsMuted()) {
+                foreach (Sound s in sa) {
+                    s.source.mute = false;
+                }
+            } else {
+                foreach (Sound s in sa) {
+                    s.source.mute = true;
+                }
+            }
         }
 
     }

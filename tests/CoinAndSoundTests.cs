@@ -51,15 +51,18 @@ public class CoinAndSoundTests : GameTest
         Assert.Contains("Warning: Sound: Horn not found!", log.ToString());
 
         Sound[] sounds = AudioManager.instance.sounds;
-        Assert.All(sounds, s => Assert.True(s.source.mute));
-        Run("click SettingsButton", "click MusicOn", "click EffectsOn");
+        Assert.True(Playing("Music"));
         Assert.All(sounds, s => Assert.False(s.source.mute));
-        Run("click EffectsOff");
-        Assert.All(sounds, s => Assert.Equal(s.name != "Music", s.source.mute));
-        Run("click MusicOff", "click EffectsOn");
+        Run("click SettingsButton");
+        Assert.True(Active("MusicOn") && Active("EffectsOn") && !Active("MusicOff") && !Active("EffectsOff"));
+        Run("click MusicOn");
+        Assert.True(Active("MusicOff") && !Active("MusicOn"));
         Assert.All(sounds, s => Assert.Equal(s.name == "Music", s.source.mute));
+        Run("click MusicOff", "click EffectsOn");
+        Assert.True(Active("MusicOn") && Active("EffectsOff") && !Active("EffectsOn"));
+        Assert.All(sounds, s => Assert.Equal(s.name != "Music", s.source.mute));
         Restart();
-        Assert.All(AudioManager.instance.sounds, s => Assert.Equal(s.name == "Music", s.source.mute));
+        Assert.All(AudioManager.instance.sounds, s => Assert.Equal(s.name != "Music", s.source.mute));
 
         AudioManager kept = AudioManager.instance;
         Run("click PlayButton", "wait 1");
