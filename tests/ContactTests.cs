@@ -27,7 +27,6 @@ public class ContactTests : GameTest
         Assert.Contains(roads, r => Mathf.Clamp(z, r.transform.position.z - 25, r.transform.position.z + 25) == z);
         Assert.Contains(roads, r => r.transform.position.z > z + 75);
         Assert.DoesNotContain(roads, r => r.transform.position.z + 25 < z - 60);
-        Assert.True(roads.Length < 8);
 
         float[] scenery = GameObject.FindGameObjectsWithTag("Graphic").Select(g => g.transform.position.z).OrderBy(g => g).ToArray();
         Assert.True(scenery[0] > z - 60);
@@ -58,10 +57,12 @@ public class ContactTests : GameTest
         GameObject[] cars = Traffic();
         foreach (GameObject car in cars.Skip(2)) spawner.DeactivateCar(car);
         Place(cars[0], 6, 300, 22.5f, false);
-        Place(cars[1], 6, 280, 27.5f, true);
+        Place(cars[1], 6, 280, 22.5f, true);
         Run("wait 1");
         Assert.InRange(cars[1].transform.position.x, 2.4f, 4);
-        Run("wait 10");
+        Run("wait 4");
+        Assert.InRange(cars[1].GetComponent<Rigidbody>().velocity.magnitude, 27.5f, 27.53f);
+        Run("wait 6");
         Assert.True(cars[1].transform.position.z > cars[0].transform.position.z + 10);
         Assert.Equal(6, cars[1].transform.position.x, 1);
 

@@ -86,6 +86,11 @@ public class RunTests : GameTest
             Engine.Frame();
         }
         Assert.Equal(35.5f, car.GetMaxSpeed());
+        Rigidbody body = player.GetComponent<Rigidbody>();
+        Run("key T", "wait 1");
+        Assert.InRange(body.velocity.magnitude, 35.5f, 35.54f);
+        Run("wait 1", "key Space");
+        Assert.InRange(body.velocity.magnitude, 35.5f, 35.54f);
         player.transform.position = new Vector3(2.5f, 0, 250.4f);
         Engine.Frame();
         Assert.Equal(36.5f, car.GetMaxSpeed());

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: plain physics. Bodies move by their velocity, turned by their front wheels' steer
-// angle; box colliders send contact messages when they begin to overlap; no forces and no collision response.
+// angle; the wheels' motor torque pushes a body along that heading, and nothing slows it (no drag, no braking);
+// box colliders send contact messages when they begin to overlap; no other forces and no collision response.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -134,13 +135,14 @@ namespace UnityEngine
         {
             foreach (Rigidbody rb in Engine.Active<Rigidbody>())
             {
-                WheelCollider front = rb.GetComponentsInChildren<WheelCollider>().FirstOrDefault(w => w.transform.localPosition.z > 0);
-                float speed = rb.velocity.magnitude;
-                if (front != null && speed > 0)
+                WheelCollider[] wheels = rb.GetComponentsInChildren<WheelCollider>();
+                WheelCollider front = wheels.FirstOrDefault(w => w.transform.localPosition.z > 0);
+                if (front != null)
                 {
                     Vector3 heading = rb.transform.rotation * Vector3.forward;
                     Vector3 turned = rb.transform.rotation * Quaternion.Euler(0, front.steerAngle, 0) * Vector3.forward;
-                    rb.velocity = turned * (Vector3.Dot(rb.velocity, heading) < 0 ? -speed : speed);
+                    float speed = (Vector3.Dot(rb.velocity, heading) < 0 ? -1 : 1) * rb.velocity.magnitude;
+                    rb.velocity = turned * (speed + wheels.Sum(w => w.motorTorque / w.radius) / rb.mass * dt);
                 }
                 rb.transform.position = rb.transform.position + rb.velocity * dt;
             }
