@@ -92,8 +92,11 @@ public static class Game
         if (go == null) return "no object " + name + "\n";
         Rigidbody rb = go.GetComponent<Rigidbody>();
         return name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", position " + go.transform.position
-            + (rb == null ? "" : ", velocity " + rb.velocity) + ", children: "
-            + string.Join(" ", Enumerable.Range(0, go.transform.childCount).Select(i => go.transform.GetChild(i).gameObject).Where(c => c.activeSelf).Select(c => c.name)) + "\n";
+            + ", rotation " + go.transform.eulerAngles + (rb == null ? "" : ", velocity " + rb.velocity) + ", children: "
+            + string.Join(" ", Enumerable.Range(0, go.transform.childCount).Select(i => go.transform.GetChild(i).gameObject).Where(c => c.activeSelf).Select(c => c.name)) + "\n"
+            + string.Concat(go.GetComponentsInChildren<TextMesh>().Select(t => "  text \"" + t.text + "\"\n"))
+            + string.Concat(go.GetComponentsInChildren<AudioSource>().Where(a => a.gameObject == go)
+                .Select(a => "  " + a.clip.name + ": " + (a.isPlaying ? "playing" : "not playing") + ", " + (a.mute ? "muted" : "not muted") + "\n"));
     }
 
     static void Main(string[] args)

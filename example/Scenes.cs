@@ -210,7 +210,7 @@ public static class Scenes
 
     static Sprite Art(string name) => new Sprite { name = name };
 
-    static Sound Sound(string name, bool music = false) => new Sound { name = name, clip = new AudioClip(), volume = 1, pitch = 1, loop = music, music = music };
+    static Sound Sound(string name, bool music = false) => new Sound { name = name, clip = new AudioClip { name = name }, volume = 1, pitch = 1, loop = music, music = music };
 
     static AnimationEvent Event(float time, string function, string parameter = null) => new AnimationEvent { time = time, functionName = function, stringParameter = parameter };
 

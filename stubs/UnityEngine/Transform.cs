@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: the transform hierarchy (position and rotation; no scale).
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,10 +23,21 @@ namespace UnityEngine
             set => localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
 
+        /// <summary>Degrees from 0 to 360, in the order Quaternion.Euler takes them.</summary>
         public Vector3 eulerAngles
         {
+            get
+            {
+                Quaternion q = rotation;
+                float x = MathF.Asin(Mathf.Clamp(2 * (q.w * q.x - q.y * q.z), -1, 1));
+                float y = MathF.Atan2(2 * (q.x * q.z + q.w * q.y), 1 - 2 * (q.x * q.x + q.y * q.y));
+                float z = MathF.Atan2(2 * (q.x * q.y + q.w * q.z), 1 - 2 * (q.x * q.x + q.z * q.z));
+                return new Vector3(Degrees(x), Degrees(y), Degrees(z));
+            }
             set => rotation = Quaternion.Euler(value);
         }
+
+        static float Degrees(float radians) => (radians / Mathf.Deg2Rad + 360) % 360;
 
         public Transform parent
         {
