@@ -63,7 +63,8 @@ public class RunTests : GameTest
         Play();
         GameObject player = Obj("Player");
         CarController car = player.GetComponent<CarController>();
-        Assert.Equal(new Vector3(0, 0, 35).ToString(), player.GetComponent<Rigidbody>().velocity.ToString());
+        Rigidbody body = player.GetComponent<Rigidbody>();
+        Assert.Equal(new Vector3(0, 0, 35).ToString(), body.velocity.ToString());
         Assert.Equal(35, car.GetMaxSpeed());
         Run("key Space");
         GameObject[] moved = new[] { "Road0", "Scenery0" }.Select(Obj).Concat(Traffic()).Concat(GameObject.FindGameObjectsWithTag("Pickupable")).ToArray();
@@ -86,7 +87,6 @@ public class RunTests : GameTest
             Engine.Frame();
         }
         Assert.Equal(35.5f, car.GetMaxSpeed());
-        Rigidbody body = player.GetComponent<Rigidbody>();
         Run("key T", "wait 1");
         Assert.InRange(body.velocity.magnitude, 35.5f, 35.54f);
         Run("wait 1", "key Space");

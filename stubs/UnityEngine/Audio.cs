@@ -19,6 +19,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
+    /// <summary>No script uses it; it gives Sound.cs's using directive a namespace to find.</summary>
     public class AudioMixer : Object
     {
     }
