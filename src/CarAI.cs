@@ -82,8 +82,8 @@ public class CarAI : MonoBehaviour
                 }
                 else
                 {
-                    pos1 = new Vector2(-6f, 20f);
-                    pos2 = new Vector2(-6f, -5f);
+                    pos1 = new Vector2(-6f, -20f);
+                    pos2 = new Vector2(-6f, 5f);
                     newLaneXpos = -6f;
                     variance = 10f;
                 }

@@ -27,6 +27,11 @@ public class CarInput : MonoBehaviour
         this.controller = base.GetComponent<CarController>();
     }
 
+    private void OnDestroy()
+    {
+        GameController.GameOverEvent -= new GameController.GameOverDelegate(this.GameOver);
+    }
+
     private void Start()
     {
         // The car starts already moving at its speed cap along z instead of accelerating from

@@ -69,6 +69,8 @@ public class CarSelector : MonoBehaviour {
                         nextCar.SetActive(false);
                     }
                     
+                } else {
+                    carInstance.SetActive(false);
                 }
 
             }

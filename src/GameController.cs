@@ -232,7 +232,7 @@ public class GameController : MonoBehaviour
 		gameOverCoinsText.text = "" + (coins + coinsPickedUpBeforeRevive);
 
 		// Achievement image
-		gameOverAchievementImage.GetComponent<AchievementImage>().SetImage(distanceTravelled);
+		gameOverAchievementImage.GetComponent<AchievementImage>().SetImage(distanceTravelled + distanceTravelledRevive);
 
 		// Time
 		Time.timeScale = 0.75f; // slow-down effect upon game over

@@ -13,6 +13,10 @@ public class GameOverCameraMove : MonoBehaviour {
         GameController.GameOverEvent += GameOver;
     }
 
+    private void OnDestroy() {
+        GameController.GameOverEvent -= GameOver;
+    }
+
     private void GameOver() {
         moveCamera = true;
         rotateCamera = true;

@@ -10,10 +10,12 @@ public class ContactTests : GameTest
     static CarAI Place(GameObject car, float x, float dz, float speed, bool passer)
     {
         CarAI ai = car.GetComponent<CarAI>();
+        ai.OnOpposingSide(x < 0);
         ai.SetPasser(passer);
         ai.SetLanePos(x);
+        car.transform.rotation = Quaternion.Euler(new Vector3(0, x < 0 ? 180 : 0, 0));
         car.transform.position = new Vector3(x, 0, Player.position.z + dz);
-        car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, speed);
+        car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, x < 0 ? -speed : speed);
         return ai;
     }
 
@@ -56,6 +58,11 @@ public class ContactTests : GameTest
         SpawnCarScript spawner = Get<SpawnCarScript>("SpawnCar");
         GameObject[] cars = Traffic();
         foreach (GameObject car in cars.Skip(2)) spawner.DeactivateCar(car);
+        // On the opposing side, a passer that already leads a plain car in its own lane goes back to it.
+        Place(cars[0], -6, 313, 22.5f, false);
+        Place(cars[1], -2.5f, 300, 22.5f, true);
+        Run("wait 1");
+        Assert.True(cars[1].transform.position.x < -4);
         Place(cars[0], 6, 300, 22.5f, false);
         Place(cars[1], 6, 280, 22.5f, true);
         Run("wait 1");
