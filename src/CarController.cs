@@ -5,7 +5,6 @@
  * rear wheels according to FWD and RWD while speed is below maxSpeed, and copies each collider's
  * pose onto its first child. Other components raise or replace maxSpeed through the setters.
  */
-using System;
 using UnityEngine;
 
 public class CarController : MonoBehaviour
@@ -38,8 +37,8 @@ public class CarController : MonoBehaviour
     /// </summary>
     public void InitializeWheels(GameObject wheelShapeFrontLeft, GameObject wheelShapeFrontRight, GameObject wheelShapeRearLeft, GameObject wheelShapeRearRight)
     {
-        this.rb = base.GetComponent<Rigidbody>();
-        this.wheels = base.GetComponentsInChildren<WheelCollider>();
+        this.rb = GetComponent<Rigidbody>();
+        this.wheels = GetComponentsInChildren<WheelCollider>();
         for (int i = 0; i < this.wheels.Length; i++)
         {
             WheelCollider wheelCollider = this.wheels[i];
@@ -47,46 +46,46 @@ public class CarController : MonoBehaviour
             {
                 if (wheelCollider.transform.localPosition.x < 0f)
                 {
-                    GameObject gameObject = null;
+                    GameObject wheelShape;
                     if (wheelCollider.transform.localPosition.z > 0f)
                     {
-                        gameObject = UnityEngine.Object.Instantiate(wheelShapeFrontLeft);
+                        wheelShape = Instantiate(wheelShapeFrontLeft);
                     }
                     else
                     {
-                        gameObject = UnityEngine.Object.Instantiate(wheelShapeRearLeft);
+                        wheelShape = Instantiate(wheelShapeRearLeft);
                     }
                     // The clone has no parent yet, so its local and world position coincide here;
                     // parenting it afterwards keeps that world position, and Move later snaps it
                     // onto the wheel pose through GetChild(0).
-                    gameObject.transform.localPosition += new Vector3(-5f, -5f, -5f);
-                    gameObject.transform.parent = wheelCollider.transform;
+                    wheelShape.transform.localPosition += new Vector3(-5f, -5f, -5f);
+                    wheelShape.transform.parent = wheelCollider.transform;
                 }
                 else if (wheelCollider.transform.localPosition.x > 0f)
                 {
-                    GameObject gameObject = null;
+                    GameObject wheelShape;
                     if (wheelCollider.transform.localPosition.z > 0f)
                     {
-                        gameObject = UnityEngine.Object.Instantiate(wheelShapeFrontRight);
+                        wheelShape = Instantiate(wheelShapeFrontRight);
                     }
                     else
                     {
-                        gameObject = UnityEngine.Object.Instantiate(wheelShapeRearRight);
+                        wheelShape = Instantiate(wheelShapeRearRight);
                     }
-                    gameObject.transform.position += new Vector3(-5f, -5f, -5f);
-                    gameObject.transform.parent = wheelCollider.transform;
+                    wheelShape.transform.position += new Vector3(-5f, -5f, -5f);
+                    wheelShape.transform.parent = wheelCollider.transform;
                 }
             }
             else
             {
-                UnityEngine.Debug.LogWarning("Wheel Shape Not Setup Properly!");
+                Debug.LogWarning("Wheel Shape Not Setup Properly!");
             }
         }
     }
 
     private void Awake()
     {
-        if (base.gameObject.tag == "CarAI")
+        if (gameObject.tag == "CarAI")
         {
             this.InitializeWheels(this.AiWheelShapeLeftFront, this.AiWheelShapeRightFront, this.AiWheelShapeLeftRear, this.AiWheelShapeRightRear);
         }
