@@ -4,7 +4,6 @@
  * from GameController, whose Awake has already loaded it from the saved preference. On
  * GameOverEvent the speed cap drops to 0 and SetAngle stops accepting input.
  */
-using System;
 using UnityEngine;
 
 [RequireComponent(typeof(CarController))]
@@ -23,13 +22,13 @@ public class CarInput : MonoBehaviour
     private void Awake()
     {
         // Object Initialization
-        GameController.GameOverEvent += new GameController.GameOverDelegate(this.GameOver);
-        this.controller = base.GetComponent<CarController>();
+        GameController.GameOverEvent += GameOver;
+        this.controller = GetComponent<CarController>();
     }
 
     private void OnDestroy()
     {
-        GameController.GameOverEvent -= new GameController.GameOverDelegate(this.GameOver);
+        GameController.GameOverEvent -= GameOver;
     }
 
     private void Start()

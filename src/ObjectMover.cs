@@ -8,12 +8,12 @@ public class ObjectMover : MonoBehaviour
 {
     private void Awake()
     {
-        MoveEverythingBack.MoveObjectsBack += new MoveEverythingBack.MoveObjectsBackDelegate(MoveBack);
+        MoveEverythingBack.MoveObjectsBack += MoveBack;
     }
 
     private void OnDestroy()
     {
-        MoveEverythingBack.MoveObjectsBack -= new MoveEverythingBack.MoveObjectsBackDelegate(MoveBack);
+        MoveEverythingBack.MoveObjectsBack -= MoveBack;
     }
 
     private void MoveBack(float value)
