@@ -162,10 +162,8 @@ public class CarAI : MonoBehaviour
     /// </summary>
     bool IsLaneFree(Vector2 v2pos1, Vector2 v2pos2, bool newCarToPass)
     {
-        Vector3 pos1;
-        Vector3 pos2;
-        pos1 = new Vector3((v2pos1.x), transform.position.y + 1, transform.position.z + v2pos1.y);
-        pos2 = new Vector3((v2pos2.x), transform.position.y + 1, transform.position.z + v2pos2.y);
+        Vector3 pos1 = new Vector3(v2pos1.x, transform.position.y + 1, transform.position.z + v2pos1.y);
+        Vector3 pos2 = new Vector3(v2pos2.x, transform.position.y + 1, transform.position.z + v2pos2.y);
         Debug.DrawLine(pos1, pos2, Color.red);
         RaycastHit hit;
         if (Physics.Linecast(pos1, pos2, out hit))

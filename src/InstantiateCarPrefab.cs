@@ -9,7 +9,7 @@ public class InstantiateCarPrefab : MonoBehaviour {
 
         if(go != null) {
             go = Instantiate(go, this.transform);
-            PlayerCarGraphics pcg = go.gameObject.GetComponent<PlayerCarGraphics>();
+            PlayerCarGraphics pcg = go.GetComponent<PlayerCarGraphics>();
             cc.InitializeWheels(pcg.GetWheelShapeFrontLeft(), pcg.GetWheelShapeFrontRight(), pcg.GetWheelShapeRearLeft(), pcg.GetWheelShapeRearRight());
         } else {
             //error, return to menu

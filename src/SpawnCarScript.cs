@@ -112,33 +112,29 @@ public class SpawnCarScript : MonoBehaviour
 
     private int RandomizeLane()
     {
-        int probability;
+        int lane;
         // randomize and make left lanes spawn chance way lower
         if (Random.value > laneSpawnPercentage)
         {
-            probability = Random.Range(2, 4);
+            lane = Random.Range(2, 4);
         }
         else
         {
-            probability = Random.Range(0, 2);
+            lane = Random.Range(0, 2);
         }
-        return probability;
+        return lane;
     }
 
     // only uses left lanes
     private int RandomizeLaneLeft()
     {
-        int probability;
-        probability = Random.Range(0, 2);
-        return probability;
+        return Random.Range(0, 2);
     }
 
     // only uses right lanes
     private int RandomizeLaneRight()
     {
-        int probability;
-        probability = Random.Range(2, 4);
-        return probability;
+        return Random.Range(2, 4);
     }
 
     private void SetLaneSpawnPercentage(float value)

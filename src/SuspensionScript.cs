@@ -18,8 +18,7 @@ public class SuspensionScript : MonoBehaviour
 
     void Update ()
     {
-        WheelCollider[] componentsInChildren = GetComponentsInChildren<WheelCollider>();
-        foreach (var wheelCollider in componentsInChildren)
+        foreach (var wheelCollider in GetComponentsInChildren<WheelCollider>())
         {
             var spring = wheelCollider.suspensionSpring;
             spring.spring = Mathf.Pow(Mathf.Sqrt(wheelCollider.sprungMass) * naturalFrequency, 2);
