@@ -131,10 +131,10 @@ public class AudioManager : MonoBehaviour {
     }
 
 
-    public void SetMusicMuted(bool a) {
+    public void SetMusicMuted(bool value) {
 
         int mute;
-        if (a) {
+        if (value) {
             mute = 1;
         } else {
             mute = 0;
@@ -142,7 +142,7 @@ public class AudioManager : MonoBehaviour {
 
         PlayerPrefs.SetInt("PlayMusic", mute);
 
-        if (a) {
+        if (value) {
             MuteMusic();
         }
         else {
@@ -151,10 +151,10 @@ public class AudioManager : MonoBehaviour {
 
     }
 
-    public void SetEffectsMuted(bool a) {
+    public void SetEffectsMuted(bool value) {
 
         int mute;
-        if (a) {
+        if (value) {
             mute = 1;
         } else {
             mute = 0;
@@ -162,7 +162,7 @@ public class AudioManager : MonoBehaviour {
 
         PlayerPrefs.SetInt("PlayEffects", mute);
 
-        if (a) {
+        if (value) {
             MuteEffects();
         } else {
             UnmuteEffects();

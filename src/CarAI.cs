@@ -191,12 +191,12 @@ public class CarAI : MonoBehaviour
     /// currentlyPassing starts equal to passer, so a new passer first runs the return check and
     /// settles into its lane; passers get a speed cap of 27.5 and other cars 22.5.
     /// </summary>
-    public void SetPasser(bool a)
+    public void SetPasser(bool value)
     {
-        passer = a;
+        passer = value;
 
-        currentlyPassing = a;
-        if (a == true)
+        currentlyPassing = value;
+        if (value == true)
         {
             controller.SetMaxSpeed(27.5f);
         }
@@ -207,9 +207,9 @@ public class CarAI : MonoBehaviour
     }
 
 
-    public void OnOpposingSide(bool a)
+    public void OnOpposingSide(bool value)
     {
-        opposingSide = a;
+        opposingSide = value;
     }
 
     /// <summary>

@@ -276,8 +276,8 @@ public class CarSelector : MonoBehaviour {
             return realMoneyPrice;
         }
 
-        public void CarIsUnlocked(bool a) {
-            carUnlocked = a;
+        public void CarIsUnlocked(bool value) {
+            carUnlocked = value;
         }
 
         public void SetCarGraphic(GameObject ob) {

@@ -51,29 +51,29 @@ public class GetCurrentHighScores : MonoBehaviour {
 
     private string GetCoinsWithSteer() {
 
-        float hs;
+        float coins;
 
         if (PlayerPrefs.HasKey("TotalCoinsWithSteer")) {
-            hs = PlayerPrefs.GetFloat("TotalCoinsWithSteer");
+            coins = PlayerPrefs.GetFloat("TotalCoinsWithSteer");
         } else {
-            hs = 0;
+            coins = 0;
         }
 
-        return hs + "";
+        return coins + "";
 
     }
 
     private string GetCoinsWithoutSteer() {
 
-        float hs;
+        float coins;
 
         if (PlayerPrefs.HasKey("TotalCoinsWithoutSteer")) {
-            hs = PlayerPrefs.GetFloat("TotalCoinsWithoutSteer");
+            coins = PlayerPrefs.GetFloat("TotalCoinsWithoutSteer");
         } else {
-            hs = 0;
+            coins = 0;
         }
 
-        return hs + "";
+        return coins + "";
 
     }
 
